@@ -50,6 +50,7 @@ public class Manager : MonoBehaviour
         endGameButton.onClick.AddListener(OnClickEnd);
         startGameButton.onClick.AddListener(OnClickStart);
         restartButtonWin.onClick.AddListener(OnClickrestartButton);
+        endGameButtonWin.onClick.AddListener(OnClickEnd);
 
     }
 
