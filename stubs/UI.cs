@@ -59,7 +59,7 @@ namespace UnityEngine.SceneManagement
 			(active, pending, building) = (pending, null, true);
 			builders[active]();
 			building = false;
-			Engine.Wake(Object.FindObjectsOfType<MonoBehaviour>());
+			Engine.Advance(Object.FindObjectsOfType<MonoBehaviour>(), 0, "Awake");
 		}
 	}
 }

@@ -251,12 +251,12 @@ namespace UnityEngine
 
 		internal static bool Live(GameObject g) => g != null && g.activeSelf && (g.transform.parent == null || Live(g.transform.parent.gameObject));
 
-		internal static void Wake(MonoBehaviour[] live)
+		internal static void Advance(MonoBehaviour[] live, int state, string method)
 		{
-			foreach (var b in live.Where(b => b.state == 0))
+			foreach (var b in live.Where(b => b.state == state))
 			{
-				b.state = 1;
-				b.Send("Awake");
+				b.state++;
+				b.Send(method);
 			}
 		}
 
@@ -264,12 +264,8 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			var live = Object.FindObjectsOfType<MonoBehaviour>();
-			Wake(live);
-			foreach (var b in live.Where(b => b.state == 1))
-			{
-				b.state = 2;
-				b.Send("Start");
-			}
+			Advance(live, 0, "Awake");
+			Advance(live, 1, "Start");
 			if (Time.timeScale > 0f) Call(live, "FixedUpdate");
 			Call(live, "Update");
 			routines.RemoveAll(r => !Live(r.b.gameObject) || !r.e.MoveNext());
