@@ -48,8 +48,7 @@ public class CauldronManager : MonoBehaviour
                 ingredient = other.gameObject;
                 Debug.Log("Ingredient added to cauldron.");
 
-                string tempName = other.gameObject.name;
-                IngredentChecker(tempName);
+                IngredentChecker(other.gameObject.name);
 
                 Destroy(other.gameObject);
 
