@@ -133,7 +133,7 @@ public class Manager : MonoBehaviour
             Cursor.lockState = CursorLockMode.None;
 
             //enables pause menu
-            pauseMenu.gameObject.SetActive(true);
+            pauseMenu.SetActive(true);
         }
 
         //if key:p is pressed and game IS paused
@@ -144,7 +144,7 @@ public class Manager : MonoBehaviour
             Cursor.lockState = CursorLockMode.Locked;
 
             //disables pause menu
-            pauseMenu.gameObject.SetActive(false);
+            pauseMenu.SetActive(false);
         }
 
         //if key:r (reset) is pressed, it resets the scene

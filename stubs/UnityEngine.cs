@@ -53,7 +53,6 @@ namespace UnityEngine
 		public string name, tag;
 		internal List<Component> components = new List<Component>();
 		public Transform transform { get; }
-		public GameObject gameObject => this;
 		public bool activeSelf { get; private set; } = true;
 
 		public GameObject(string name)
